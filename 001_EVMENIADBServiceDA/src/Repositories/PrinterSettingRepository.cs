@@ -1,0 +1,11 @@
+using EVMENIA.DBService.DA.EF;
+
+namespace EVMENIA.DBService.DA.Repositories
+{
+    /// <summary>
+    /// Generic access only.
+    /// </summary>
+    public class PrinterSettingRepository:BaseRepository<DA.EF.PrinterSetting>
+    {
+    }
+}

@@ -1,0 +1,124 @@
+using System;
+using System.Windows;
+using System.Reflection;
+using System.Windows.Forms;
+using GarviLix.Share.Helpers;
+using MenuItem = System.Windows.Forms.MenuItem;
+using Application = System.Windows.Application;
+using MessageBox = System.Windows.MessageBox;
+using ContextMenu = System.Windows.Forms.ContextMenu;
+using MouseEventArgs = System.Windows.Forms.MouseEventArgs;
+using NotifyIcon = System.Windows.Forms.NotifyIcon;
+using DevExpress.Xpf.Core;
+
+namespace EVMENIA.Service.Control.Views;
+
+public partial class MainWindow : DXWindow
+{
+    private static System.Threading.Mutex _mutex ;
+    private bool _allowShutdown ;
+    private readonly NotifyIcon _notifyIcon ;
+
+    public MainWindow()
+    {
+        InitializeComponent() ;
+
+        // A second instance shuts down before the tray icon exists, so _notifyIcon stays null
+        // there; _allowShutdown lets the close pass through without being turned into
+        // minimize-to-tray.
+        if ( !ApplicationHelper.IsSingleInstance( "-product.service" ) )
+        {
+            _allowShutdown = true ;
+            Application.Current.Shutdown() ;
+            return ;
+        }
+        
+        var title = "EVMENIA.Service " + Assembly.GetExecutingAssembly().GetName().Version + " " ;
+        var cm    = new ContextMenu() ;
+        var mi1   = new MenuItem { Text = "Show" } ;
+        mi1.Click += ( s , e ) =>
+                     {
+                         WindowState         = WindowState.Normal ;
+                         ShowInTaskbar       = true ;
+                         _notifyIcon.Visible = false ;
+                     } ;
+        var mi2 = new MenuItem { Text = "Exit" } ;
+        mi2.Click += ( s , e ) =>
+                     {
+                         _allowShutdown = true ;
+                         Application.Current.Shutdown() ;
+                     } ;
+        cm.MenuItems.Add( mi1 ) ;
+        cm.MenuItems.Add( mi2 ) ;
+        _notifyIcon = new NotifyIcon
+                      {
+                          Icon        = Properties.Resources.service ,
+                          ContextMenu = cm ,
+                          Text        = title ,
+                          Visible     = false ,
+                      } ;
+        // Only a left click restores the window; a right click opens the context menu instead.
+        _notifyIcon.Click += ( s , e ) =>
+                             {
+                                 var evt = e as MouseEventArgs ;
+                                 if ( evt is { Button: MouseButtons.Left } )
+                                 {
+                                     WindowState   = WindowState.Normal ;
+                                     ShowInTaskbar = true ;
+                                 }
+                             } ;
+
+        Loaded += ( s , e ) => { RelocateWindow() ; } ;
+    }
+
+    /// <summary>
+    /// Moves the window to the bottom-right corner of the work area, which excludes the taskbar. It
+    /// needs the actual size, so it runs on Loaded.
+    /// </summary>
+    private void RelocateWindow()
+    {
+        Left = SystemParameters.WorkArea.Width - ActualWidth ;
+        Top  = SystemParameters.WorkArea.Height - ActualHeight ;
+    }
+
+    protected override void OnClosing( System.ComponentModel.CancelEventArgs e )
+    {
+        // The mutex is released only on a real shutdown; a plain close keeps the instance alive in
+        // the tray.
+        if ( _allowShutdown )
+        {
+            ApplicationHelper.ReleaseMutex() ;
+            return ;
+        }
+
+        // Closing is cancelled and the window is hidden to the tray instead.
+        e.Cancel = true ;
+        WindowState = WindowState.Minimized ;
+        ShowInTaskbar = false ;
+        _notifyIcon.Visible = true ;
+    }
+
+    /// <summary>
+    /// Keeps the taskbar entry and the tray icon mutually exclusive whenever the window state
+    /// changes.
+    /// </summary>
+    protected override void OnStateChanged( EventArgs e )
+    {
+        if ( WindowState == WindowState.Minimized )
+        {
+            ShowInTaskbar       = false ;
+            _notifyIcon.Visible = true ;
+        }
+        else
+        {
+            ShowInTaskbar       = true ;
+            _notifyIcon.Visible = false ;
+        }
+    }
+
+    private void ExitButton_Click( object sender , RoutedEventArgs e )
+    {
+        _allowShutdown = true ;
+        Application.Current.Shutdown() ;
+    }
+}

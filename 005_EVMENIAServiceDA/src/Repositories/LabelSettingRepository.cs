@@ -1,0 +1,11 @@
+using EVMENIA.Service.DA.EF;
+
+namespace EVMENIA.Service.DA.Repositories
+{
+    /// <summary>
+    /// Only the generic create, read, update and delete operations apply to label settings.
+    /// </summary>
+    public class LabelSettingRepository : GenericRepository<LabelSetting>
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using EVMENIA.Service.DA.EF;
+
+namespace EVMENIA.Service.DA.Repositories
+{
+    /// <summary>
+    /// Only the generic create, read, update and delete operations apply to packing tares.
+    /// </summary>
+    public class PackingTareRepository : GenericRepository<PackingTare> {}
+}
