@@ -67,8 +67,8 @@ namespace EVMENIA.Model.Core
                     throw new Exception("Invalid date string passed to DateStruct() constructor, Input date string must have three parts and must be in Durina order [Year-Month-Day] : " + dateString + ".");
                 }
 
-                Month = byte.Parse(dateParts[2]);
-                Day = byte.Parse(dateParts[1]);
+                Month = byte.Parse(dateParts[1]);
+                Day = byte.Parse(dateParts[2]);
                 Year = UInt16.Parse(dateParts[0]);
             }
             catch (Exception)
