@@ -7,7 +7,7 @@ using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
-using Global = EVMENIA.App.Global;
+using Global = EVMENIA.Net.Global;
 
 namespace EVMENIA.Net
 {

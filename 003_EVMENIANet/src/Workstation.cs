@@ -9,6 +9,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using EVMENIA.Model;
 using EVMENIA.Net.Tools;
+using UDP_To_AA_Bridge.Presentation;
 
 namespace EVMENIA.Net
 {
@@ -182,10 +183,10 @@ namespace EVMENIA.Net
                     return new PingResult() { Result = CommandResult.Busy };
 
                 var cmd = (byte)NetSDK.TransferTypes.WorkstationName;
-                var cl = new CommandList(cmd, _arHash);
+                var cl = new CommandPacket(cmd, _arHash);
 
                 var res = test;
-                res.Result = await SendDataAsync(cl.GetCommandBytes(), cmd);
+                res.Result = await SendDataAsync(cl.GetPacketBytes(), cmd);
 
                 if (res.Result == CommandResult.Ok)
                 {
@@ -217,10 +218,10 @@ namespace EVMENIA.Net
             try
             {
                 byte cmd = (byte)NetSDK.TransferTypes.RespondToTest;
-                CommandList commandList = new CommandList(cmd, _arHash);
+                CommandPacket commandList = new CommandPacket(cmd, _arHash);
                 commandList.AddRange(DataPacking.GetStringBytes("ER490"));
                 Thread.Sleep(1000);
-                var res = await SendDataAsync(commandList.GetCommandBytes(), cmd);
+                var res = await SendDataAsync(commandList.GetPacketBytes(), cmd);
             }
             catch (Exception)
             {
@@ -239,10 +240,10 @@ namespace EVMENIA.Net
 
                 byte cmd = (byte)NetSDK.TransferTypes.PaidInvoiceRFID;
 
-                CommandList commandList = new CommandList(cmd, _arHash);
+                CommandPacket commandList = new CommandPacket(cmd, _arHash);
                 commandList.AddRange(BitConverter.GetBytes(uintCode));
 
-                var res = await SendDataAsync(commandList.GetCommandBytes(), cmd);
+                var res = await SendDataAsync(commandList.GetPacketBytes(), cmd);
 
                 return res;
             }
@@ -265,10 +266,10 @@ namespace EVMENIA.Net
 
                 byte cmd = (byte)NetSDK.TransferTypes.RFIDEnabled;
 
-                CommandList commandList = new CommandList(cmd, _arHash);
+                CommandPacket commandList = new CommandPacket(cmd, _arHash);
                 commandList.AddRange(DataPacking.GetRFIDSettingBytes(setting));
 
-                var res = await SendDataAsync(commandList.GetCommandBytes(), cmd);
+                var res = await SendDataAsync(commandList.GetPacketBytes(), cmd);
 
                 return res;
             }
@@ -291,10 +292,10 @@ namespace EVMENIA.Net
 
                 byte cmd = (byte)NetSDK.TransferTypes.LabelSetting;
 
-                CommandList commandList = new CommandList(cmd, _arHash);
+                CommandPacket commandList = new CommandPacket(cmd, _arHash);
                 commandList.AddRange(DataPacking.GetLabelSettingBytes(setting));
 
-                var res = await SendDataAsync(commandList.GetCommandBytes(), cmd);
+                var res = await SendDataAsync(commandList.GetPacketBytes(), cmd);
 
                 return res;
             }
@@ -312,10 +313,10 @@ namespace EVMENIA.Net
 
             byte cmd = (byte)NetSDK.TransferTypes.BarcodeSetting;
 
-            CommandList commandList = new CommandList(cmd, _arHash);
+            CommandPacket commandList = new CommandPacket(cmd, _arHash);
             commandList.AddRange(DataPacking.GetBarcodeSettingBytes(setting));
 
-            var res = await SendDataAsync(commandList.GetCommandBytes(), cmd);
+            var res = await SendDataAsync(commandList.GetPacketBytes(), cmd);
 
             return res;
         }
@@ -341,10 +342,10 @@ namespace EVMENIA.Net
 
                 byte cmd = (byte)NetSDK.TransferTypes.SystemSetting;
 
-                CommandList commandList = new CommandList(cmd, _arHash);
+                CommandPacket commandList = new CommandPacket(cmd, _arHash);
                 commandList.AddRange(DataPacking.GetSystemSettingBytes(setting));
 
-                var res = await SendDataAsync(commandList.GetCommandBytes(), cmd);
+                var res = await SendDataAsync(commandList.GetPacketBytes(), cmd);
 
                 return res;
             }
@@ -366,7 +367,7 @@ namespace EVMENIA.Net
                     return CommandResult.Unavailable;
 
                 byte cmd = (byte)NetSDK.TransferTypes.PrinterSetting;
-                CommandList commandList = new CommandList(cmd, _arHash);
+                CommandPacket commandList = new CommandPacket(cmd, _arHash);
 
                 if (setting.PrintColor > 100)
                     return CommandResult.ErrorPrinterColor;
@@ -383,7 +384,7 @@ namespace EVMENIA.Net
 
                 commandList.AddRange(DataPacking.GetPrinterSettingBytes(setting));
 
-                var res = await SendDataAsync(commandList.GetCommandBytes(), cmd);
+                var res = await SendDataAsync(commandList.GetPacketBytes(), cmd);
 
                 return res;
             }
@@ -423,14 +424,14 @@ namespace EVMENIA.Net
                     return CommandResult.DuplicateKeyboard;
 
                 byte cmd = (byte)NetSDK.TransferTypes.MemoryMap;
-                CommandList commandList = new CommandList(cmd, _arHash);
+                CommandPacket commandList = new CommandPacket(cmd, _arHash);
 
                 commandList.AddRange(DataPacking.GetMemoryMapBytes(maps, out ret));
 
                 if (ret != CommandResult.Ok)
                     return ret;
 
-                var res = await SendDataAsync(commandList.GetCommandBytes(), cmd);
+                var res = await SendDataAsync(commandList.GetPacketBytes(), cmd);
 
                 return res;
             }
@@ -454,7 +455,7 @@ namespace EVMENIA.Net
                 byte cmd = (byte)NetSDK.TransferTypes.UserSetting;
                 var actionsIndex = -1;
 
-                CommandList commandList = new CommandList(cmd, _arHash);
+                CommandPacket commandList = new CommandPacket(cmd, _arHash);
                 {
 
                     if (setting.ActiveUserIndex >= setting.Users.Count)
@@ -494,7 +495,7 @@ namespace EVMENIA.Net
 
                     commandList.AddRange(DataPacking.GetUserSettingBytes(setting));
 
-                    var res = await SendDataAsync(commandList.GetCommandBytes(), cmd);
+                    var res = await SendDataAsync(commandList.GetPacketBytes(), cmd);
 
                     return res;
                 }
@@ -516,7 +517,7 @@ namespace EVMENIA.Net
             {
                 var newTareList = new List<PackingTare>();
                 var cmd = (byte)NetSDK.TransferTypes.PackingTareList;
-                var commandList = new CommandList(cmd, _arHash);
+                var commandList = new CommandPacket(cmd, _arHash);
                 {
                     if (tareList.Max(x => x.No) > 20 || tareList.Min(x => x.No) <= 0)
                         return CommandResult.WrongTareNo;
@@ -541,7 +542,7 @@ namespace EVMENIA.Net
 
                     commandList.AddRange(DataPacking.GetPackingTareListBytes(newTareList));
 
-                    return await SendDataAsync(commandList.GetCommandBytes(), cmd);
+                    return await SendDataAsync(commandList.GetPacketBytes(), cmd);
                 }
             }
             catch (Exception ex)
@@ -562,10 +563,10 @@ namespace EVMENIA.Net
             try
             {
                 var cmd = (byte)NetSDK.TransferTypes.Synchronize;
-                var cl = new CommandList(cmd, _arHash);
-                cl.AddString(DataPacking.GetUpdateDateTimeString(dt));
+                var cl = new CommandPacket(cmd, _arHash);
+                cl.AppendText(DataPacking.GetUpdateDateTimeString(dt));
 
-                var res = await SendDataAsync(cl.GetCommandBytes(), cmd);
+                var res = await SendDataAsync(cl.GetPacketBytes(), cmd);
 
                 return res;
             }
@@ -596,7 +597,7 @@ namespace EVMENIA.Net
 
             byte cmd = (byte)NetSDK.TransferTypes.PluFast;
 
-            CommandList commandList = new CommandList(cmd, _arHash);
+            CommandPacket commandList = new CommandPacket(cmd, _arHash);
             CommandResult ret = CommandResult.NONE;
 
             try
@@ -657,7 +658,7 @@ namespace EVMENIA.Net
                     faults = 0;
                     while (true)
                     {
-                        ret = await SendDataAsync(commandList.GetCommandBytes(), cmd);
+                        ret = await SendDataAsync(commandList.GetPacketBytes(), cmd);
                         if (NetworkConnectionType == NetworkConnectionTypes.Lan)
                             Thread.Sleep(NetworkLanDelay);
 
@@ -721,7 +722,7 @@ namespace EVMENIA.Net
                 int progressRate = -1;
                 bool first = true;
                 byte cmd = (byte)NetSDK.TransferTypes.PluAll;
-                CommandList commandList = new CommandList(cmd, _arHash);
+                CommandPacket commandList = new CommandPacket(cmd, _arHash);
 
 
                 for (int i = (plus.Count - 1); i >= 0; i--)
@@ -783,7 +784,7 @@ namespace EVMENIA.Net
 
                     while (true)
                     {
-                        ret = await SendDataAsync(commandList.GetCommandBytes(), cmd);
+                        ret = await SendDataAsync(commandList.GetPacketBytes(), cmd);
 
                         if (ret != CommandResult.Ok && faults < 3)
                         {
@@ -842,7 +843,7 @@ namespace EVMENIA.Net
 
                 cmd = (byte)NetSDK.TransferTypes.SinglePlu;
 
-                CommandList commandList = new CommandList(cmd, _arHash);
+                CommandPacket commandList = new CommandPacket(cmd, _arHash);
 
                 try
                 {
@@ -858,7 +859,7 @@ namespace EVMENIA.Net
 
                 commandList.AddRange(DataPacking.GetPluSingleBytes(plu, DateTime.Now));
 
-                var res = await SendDataAsync(commandList.GetCommandBytes(), cmd);
+                var res = await SendDataAsync(commandList.GetPacketBytes(), cmd);
 
                 return res;
             }
@@ -1038,11 +1039,11 @@ namespace EVMENIA.Net
                     return CommandResult.DurationMoreThan_60;
 
                 byte cmd = (byte)NetSDK.TransferTypes.Message;
-                CommandList commandList = new CommandList(cmd, _arHash);
+                CommandPacket commandList = new CommandPacket(cmd, _arHash);
 
                 commandList.AddRange(DataPacking.GetMessageBytes(subject, text, duration, beep));
 
-                var res = await SendDataAsync(commandList.GetCommandBytes(), cmd);
+                var res = await SendDataAsync(commandList.GetPacketBytes(), cmd);
 
                 return res;
             }
@@ -1086,10 +1087,10 @@ namespace EVMENIA.Net
 
                 byte cmd = (byte)NetSDK.TransferTypes.InvoiceSetting;
 
-                CommandList commandList = new CommandList(cmd, _arHash);
+                CommandPacket commandList = new CommandPacket(cmd, _arHash);
                 commandList.AddRange(DataPacking.GetInvoiceSettingBytes(setting));
 
-                var res = await SendDataAsync(commandList.GetCommandBytes(), cmd);
+                var res = await SendDataAsync(commandList.GetPacketBytes(), cmd);
 
                 return res;
             }
@@ -1153,16 +1154,16 @@ namespace EVMENIA.Net
             {
                 if (_pInvoiceHeader.InvoiceSerialNo == LastInvoiceSerialReceived)
                 {
-                    Logger.Log(string.Format("<<< Invoice Repeat (Ignored) : {0:s} - Serial: {1:d}", _pInvoiceHeader.InvoiceNo, _pInvoiceHeader.InvoiceSerialNo));
+                    Logger.Log(string.Format("<<< Invoice Repeat (Ignored) : {0:d} - Serial: {1:d}", _pInvoiceHeader.InvoiceNo, _pInvoiceHeader.InvoiceSerialNo));
                 }
                 else if (OnInvoiceReceiveCompleted())
                 {
                     LastInvoiceSerialReceived = _pInvoiceHeader.InvoiceSerialNo;
-                    Logger.Log(string.Format("<<< Invoice Received : {0:s}", _pInvoiceHeader.InvoiceNo));
+                    Logger.Log(string.Format("<<< Invoice Received : {0:d}", _pInvoiceHeader.InvoiceNo));
                 }
                 else
                 {
-                    Logger.Log(string.Format("<<< Invoice Received (Ignored) : {0:s}", _pInvoiceHeader.InvoiceNo));
+                    Logger.Log(string.Format("<<< Invoice Received (Ignored) : {0:d}", _pInvoiceHeader.InvoiceNo));
                     return;
                 }
 
@@ -1258,13 +1259,13 @@ namespace EVMENIA.Net
         {
             byte cmd = (byte)NetSDK.TransferTypes.Feedback;
 
-            CommandList commandList = new CommandList(cmd, _arHash);
+            CommandPacket commandList = new CommandPacket(cmd, _arHash);
 
             Logger.Log(String.Format(">>> Send Feedback OK : {0:d}", serial));
 
             commandList.AddRange(DataPacking.GetInvoiceFeedbackBytes(serial, isComplete));
 
-            var res = await SendDataAsync(commandList.GetCommandBytes(), cmd);
+            var res = await SendDataAsync(commandList.GetPacketBytes(), cmd);
 
             _pFeedback.Set();
             _pFeedback.Clear();
@@ -1315,7 +1316,7 @@ namespace EVMENIA.Net
                 else
                     _pFeedback.Wait();
 
-                res = _pFeedback.IsSet ? CommandResult.Ok : CommandResult.Timeout;
+                res = _pFeedback.IsSet ? CommandResult.Ok : CommandResult.Timout;
             }
             catch (Exception ex)
             {

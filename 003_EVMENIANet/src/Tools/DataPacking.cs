@@ -1,4 +1,5 @@
 using EVMENIA.Model;
+using EVMENIA.Model.Core;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -66,6 +67,46 @@ namespace EVMENIA.Net.Tools
             res.Add(ConvertBoolToByte(isFirst));
             res.Add(ConvertBoolToByte(isCompleted));
             res.AddRange(bytes);
+            return res;
+        }
+
+        /// <summary>
+        /// One page of PLUs: at most PLU_PER_PAGE of them after index, the last one already sent
+        /// (-1 before the first page). Header: the 4-byte total count, the page index as 2 bytes,
+        /// the count in this page, then the first and completed flags; then each PLU's ToBytes.
+        /// </summary>
+        public static IEnumerable<byte> GetPluAllBytes<T>(IList<T> plus, ref int index, ref int pageIndex, out bool isCompleted, ref bool isFirst) where T : IPlu
+        {
+            var res = new List<byte>();
+            var page = new List<byte>();
+            var perPage = plus.Count > 0 ? plus[0].PLU_PER_PAGE : 0;
+            byte count = 0;
+            isFirst = index == -1;
+            while (index + 1 < plus.Count && count < perPage)
+            {
+                page.AddRange(plus[++index].ToBytes());
+                count++;
+            }
+
+            isCompleted = index + 1 >= plus.Count;
+
+            res.AddRange(BitConverter.GetBytes(plus.Count));
+            res.AddRange(BitConverter.GetBytes((ushort)pageIndex++));
+            res.Add(count);
+            res.Add(ConvertBoolToByte(isFirst));
+            res.Add(ConvertBoolToByte(isCompleted));
+            res.AddRange(page);
+            return res;
+        }
+
+        /// <summary>
+        /// The PLU's bytes, then the given time stamp as DateStruct and TimeStruct bytes.
+        /// </summary>
+        public static IEnumerable<byte> GetPluSingleBytes<T>(T plu, DateTime stamp) where T : IPlu
+        {
+            var res = new List<byte>(plu.ToBytes());
+            res.AddRange(new DateStruct(stamp).ToBytes());
+            res.AddRange(new TimeStruct(stamp.TimeOfDay).ToBytes());
             return res;
         }
 
