@@ -333,6 +333,7 @@ namespace EVMENIA.Net
                 wks.Dispose();
             }
             WorkstationList.Clear();
+            IsServerRunning = false;
         }
     }
 }

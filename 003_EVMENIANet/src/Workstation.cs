@@ -426,10 +426,12 @@ namespace EVMENIA.Net
                 byte cmd = (byte)NetSDK.TransferTypes.MemoryMap;
                 CommandPacket commandList = new CommandPacket(cmd, _arHash);
 
-                commandList.AddRange(DataPacking.GetMemoryMapBytes(maps, out ret));
+                var mapBytes = DataPacking.GetMemoryMapBytes(maps, out ret);
 
                 if (ret != CommandResult.Ok)
                     return ret;
+
+                commandList.AddRange(mapBytes);
 
                 var res = await SendDataAsync(commandList.GetPacketBytes(), cmd);
 
