@@ -2,6 +2,7 @@ using System;
 using GarviLix.Share.Core;
 using GarviLix.Share.Helpers;
 using EVMENIA.Service.Control.Core;
+using EVMENIA.Service.DA.Core;
 
 namespace EVMENIA.Service.Control;
 

@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Windows;
 using GarviLix.Share.MVVM;
 using System.Windows.Input;
@@ -91,4 +92,13 @@ public class ScaleInfoViewModel : ViewModelBase
     private bool CanExecuteSaveCommand( Window obj ) { return ( IPAddressHelper.IsValidIp( IP ) && ScaleId is not null ) ; }
 
     private void ExecuteCancelCommand( Window window ) { window.Close() ; }
+
+    /// <summary>
+    /// Save applies its CanExecute rule again whenever a field changes.
+    /// </summary>
+    protected override void OnPropertyChanged( PropertyChangedEventArgs e )
+    {
+        base.OnPropertyChanged( e ) ;
+        ( _saveCommand as IRelayCommand )?.NotifyCanExecuteChanged() ;
+    }
 }

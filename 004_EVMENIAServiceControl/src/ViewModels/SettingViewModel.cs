@@ -9,6 +9,7 @@ using GarviLix.Share.MVVM;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.ComponentModel;
 using System.Data;
 using System.Data.Sql;
 using System.Data.SqlClient;
@@ -41,6 +42,7 @@ namespace EVMENIA.Service.Control.ViewModels
         public ICommand EditScaleCommand { get; }
         public ICommand DeleteScaleCommand { get; }
         public ICommand ListSqlServersCommand { get; }
+        public ICommand DeleteAllErrorsCommand { get; }
 
         private bool CanExecuteReloadScaleListCommand()
         {
@@ -450,6 +452,12 @@ namespace EVMENIA.Service.Control.ViewModels
                     ScaleList.Add(item);
                 }
 
+                ErrorList.Clear();
+                foreach (var error in _errorLogRepository.GetSorted())
+                {
+                    ErrorList.Add(error);
+                }
+
                 if (isInit)
                 {
                     DataChanged = false;
@@ -490,6 +498,25 @@ namespace EVMENIA.Service.Control.ViewModels
             IsValidForm = true;
         }
 
+        /// <summary>
+        /// A change of a connection field validates the form again, and every change lets the
+        /// commands apply their CanExecute rules to the new values.
+        /// </summary>
+        protected override void OnPropertyChanged(PropertyChangedEventArgs e)
+        {
+            base.OnPropertyChanged(e);
+
+            if (e.PropertyName is nameof(ServerName) or nameof(DatabaseName) or nameof(Username) or nameof(IntegratedSecurity) or nameof(ServerPort))
+            {
+                ValidateForm();
+            }
+
+            foreach (var command in new[] { SaveCommand, ExitCommand, EditScaleCommand, DeleteScaleCommand, TestDatabaseConnectionCommand, ReloadScaleListCommand, ClearCommand, ClearLogCommand, DeleteAllErrorsCommand })
+            {
+                (command as IRelayCommand)?.NotifyCanExecuteChanged();
+            }
+        }
+
         private void LoadSetting()
         {
             // Loading the fields goes through the property setters, so each field raises a change
@@ -517,6 +544,7 @@ namespace EVMENIA.Service.Control.ViewModels
             DeleteScaleCommand = new RelayCommand<Window>(ExecuteDeleteScaleCommand, CanExecuteDeleteScaleCommand);
             EditScaleCommand = new RelayCommand<Window>(ExecuteEditScaleCommand, CanExecuteEditScaleCommand);
             ListSqlServersCommand = new RelayCommand(ExecuteListSqlServersCommand);
+            DeleteAllErrorsCommand = new RelayCommand(ExecuteDeleteAllErrorsCommand, CanExecuteDeleteAllErrorsCommand);
 
             _scaleRepository = new ScaleRepository();
             _errorLogRepository = new ErrorLogRepository();

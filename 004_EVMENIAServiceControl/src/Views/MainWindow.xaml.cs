@@ -9,7 +9,9 @@ using MessageBox = System.Windows.MessageBox;
 using ContextMenu = System.Windows.Forms.ContextMenu;
 using MouseEventArgs = System.Windows.Forms.MouseEventArgs;
 using NotifyIcon = System.Windows.Forms.NotifyIcon;
+using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Core;
+using EVMENIA.Service.Control.ViewModels;
 
 namespace EVMENIA.Service.Control.Views;
 
@@ -114,6 +116,14 @@ public partial class MainWindow : DXWindow
             ShowInTaskbar       = true ;
             _notifyIcon.Visible = false ;
         }
+    }
+
+    /// <summary>
+    /// File › Open shows the settings as a dialog of this window.
+    /// </summary>
+    private void biFileOpen_ItemClick( object sender , ItemClickEventArgs e )
+    {
+        new SettingView { Owner = this , DataContext = new SettingViewModel() }.ShowDialog() ;
     }
 
     private void ExitButton_Click( object sender , RoutedEventArgs e )
