@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Text;
 using EVMENIA.Model;
 using EVMENIA.Model.Core;
 using Xunit;
@@ -9,12 +8,7 @@ namespace Backend.Tests
 {
     public class ModelTests
     {
-        static byte[] Text(string text, int len)
-        {
-            var bytes = new byte[len + 1];
-            Encoding.GetEncoding(1256).GetBytes(text).CopyTo(bytes, 0);
-            return bytes;
-        }
+        static byte[] Text(string text, int len) => ScaleLibraryTests.Text(text, len + 1);
 
         static byte[] Join(params object[] parts) => parts.SelectMany(p => p switch
         {

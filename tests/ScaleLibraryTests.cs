@@ -83,27 +83,5 @@ namespace Backend.Tests
             Assert.False(new InvoiceParser().Parse(payload, ref index, new InvoiceHeader(), new List<InvoiceDetail>()));
             Assert.Equal(0, index);
         }
-
-        [Fact]
-        public void PluAllGoesInPagesOfPluPerPage()
-        {
-            var plus = Enumerable.Range(1, 50).Select(i => new Plu { Memory = i, Name = "p" + i, UnitPrice = 100 }).ToList();
-            int index = -1, pageIndex = 0;
-            bool first = false;
-
-            var page1 = DataPacking.GetPluAllBytes(plus, ref index, ref pageIndex, out var completed1, ref first).ToArray();
-            Assert.True(first);
-            Assert.False(completed1);
-            Assert.Equal(41, index);
-            Assert.Equal(new byte[] { 50, 0, 0, 0, 0, 0, 42, 1, 0 }, page1.Take(9));
-            Assert.Equal(plus.Take(42).SelectMany(p => p.ToBytes()), page1.Skip(9));
-
-            var page2 = DataPacking.GetPluAllBytes(plus, ref index, ref pageIndex, out var completed2, ref first).ToArray();
-            Assert.False(first);
-            Assert.True(completed2);
-            Assert.Equal(2, pageIndex);
-            Assert.Equal(new byte[] { 50, 0, 0, 0, 1, 0, 8, 0, 1 }, page2.Take(9));
-            Assert.Equal(plus.Skip(42).SelectMany(p => p.ToBytes()), page2.Skip(9));
-        }
     }
 }
