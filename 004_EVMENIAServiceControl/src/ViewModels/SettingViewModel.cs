@@ -414,9 +414,8 @@ namespace EVMENIA.Service.Control.ViewModels
             }
 
 
-            // With valid connection fields and a nonzero port, Save is enabled only after a scale
-            // add, edit or delete has set DataChanged. Editing only the connection fields does not
-            // enable it by itself.
+            // With valid connection fields and a nonzero port, Save is enabled once DataChanged is
+            // set: by a scale add, edit or delete, or by any value changed through SetProperty.
             return DataChanged;
         }
 
