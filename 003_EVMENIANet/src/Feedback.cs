@@ -13,11 +13,6 @@ namespace EVMENIA.Net
         private readonly List<object> _params = new List<object>();
 
         /// <summary>
-        /// The command whose answer is awaited.
-        /// </summary>
-        public byte Command { get; private set; }
-
-        /// <summary>
         /// True from Reset until Complete.
         /// </summary>
         public bool IsBusy { get; private set; }
@@ -30,7 +25,6 @@ namespace EVMENIA.Net
 
         public void Reset(byte cmd)
         {
-            Command = cmd;
             IsBusy = true;
             _params.Clear();
             _event.Reset();
