@@ -16,10 +16,10 @@ namespace EVMENIA.DBService.DA.EF
         [MaxLength(10)]
         public string Subject { get; set; }
         /// <summary>
-        /// Because Text is Computed, EF never writes it. The "Hello" initializer and any value
-        /// assigned here are dropped on insert.
+        /// Written on insert and update like any other column; a message given no text stores
+        /// "Hello".
         /// </summary>
-        [MaxLength(35), DatabaseGenerated(DatabaseGeneratedOption.Computed)]
+        [MaxLength(35)]
         public string Text { get; set; } = "Hello";
         public byte Duration { get; set; }
         public bool Beep { get; set; }
