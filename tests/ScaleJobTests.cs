@@ -1,7 +1,11 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using EVMENIA.Model;
 using EVMENIA.Net;
@@ -37,9 +41,25 @@ namespace Backend.Tests
             Assert.Null(NetworkManager.GetScaleByIndex(1));
             Assert.Null(NetworkManager.GetScaleByIP("169.254.77"));
 
+            // A scale added while the ping loop walks the list (from a status event that the loop
+            // raises) is pinged as well: the loop goes on.
+            Assert.Equal(CommandResult.Ok, NetworkManager.AddWorkstation("169.254.77.3", 3, out var absent));
+            Workstation added = null;
+            absent.StatusChanged += (w, s) => { if (added == null) NetworkManager.AddWorkstation("169.254.77.4", 4, out added); };
+            Assert.True(SpinWait.SpinUntil(() => added?.WorkstationStatus == (byte)WorkstationStatuses.Unavailable, 40000));
+
             NetworkManager.Stop();
             Assert.Equal(0, NetworkManager.Count);
             Assert.False(NetworkManager.IsServerRunning);
+
+            // A listener that can't start (its port is held) leaves the server not running.
+            var holder = new TcpListener(IPAddress.Any, Port + 1);
+            holder.Start();
+            NetworkManager.Init(Port + 1);
+            NetworkManager.AddWorkstation(ScaleIP, 7);
+            Assert.True(SpinWait.SpinUntil(() => !NetworkManager.IsServerRunning, 5000));
+            holder.Stop();
+            NetworkManager.Stop();
 
             _scale.Serve();
             Assert.Equal(1, NetworkManager.Count);
@@ -117,7 +137,7 @@ namespace Backend.Tests
             Assert.Equal("boss", users.Users[0].UserName);
             var sent = _scale.Sent(6);
             Assert.Equal(2 * (3 + 10 * 45), sent.Length);
-            Assert.StartsWith(Hex(new byte[] { 1, 1, 2, 1, 1, 1, 1, 1, 1, 1, 1, 1 }, Text("boss", 30), Text("1234", 6), new byte[9], Text("cashier", 30)), sent);
+            Assert.StartsWith(Hex(new byte[] { 1, 0, 2, 1, 1, 1, 1, 1, 1, 1, 1, 1 }, Text("boss", 30), Text("1234", 6), new byte[9], Text("cashier", 30)), sent);
         }
 
         [Fact]
@@ -182,10 +202,33 @@ namespace Backend.Tests
             Assert.Equal(Hex(Text("Hi", 10), Text("Sale", 35), Int(15), new byte[] { 1 }), _scale.Sent(9));
         }
 
+        /// <summary>
+        /// A UI thread's context: what is posted to it runs only when that thread takes it.
+        /// </summary>
+        sealed class UiContext : SynchronizationContext
+        {
+            public readonly BlockingCollection<Action> Posted = new BlockingCollection<Action>();
+            public override void Post(SendOrPostCallback d, object state) => Posted.Add(() => d(state));
+        }
+
         [Fact]
         public void DateAndTimeAreSentAsText()
         {
-            Assert.Equal(CommandResult.Ok, Ws.UpdateDateTime(new DateTime(2025, 3, 4, 5, 6, 7)));
+            // Called from a UI thread, which runs nothing posted to it while the call waits.
+            var ui = new UiContext();
+            var result = CommandResult.NONE;
+            var thread = new Thread(() =>
+            {
+                SynchronizationContext.SetSynchronizationContext(ui);
+                try { result = Ws.UpdateDateTime(new DateTime(2025, 3, 4, 5, 6, 7)); }
+                finally { ui.Posted.CompleteAdding(); }
+            });
+            thread.Start();
+            var returned = thread.Join(10000);
+            foreach (var posted in ui.Posted.GetConsumingEnumerable())
+                posted(); // frees a call that waits for its own thread
+            Assert.True(returned);
+            Assert.Equal(CommandResult.Ok, result);
             Assert.Equal(Hex(Ascii("5,6,7,25,3,4\r")), _scale.Sent(3));
         }
 
@@ -203,14 +246,20 @@ namespace Backend.Tests
             var plus = Plus(50);
             plus.Reverse();
             var progress = new List<int>();
-            Assert.Equal(CommandResult.Ok, AsyncRun(Ws.SendPluAllAsync(plus, new List<PluGroup> { new PluGroup { GroupHeaderMemory = 1, GroupItemsMemory = { 2, 3 } } }, progress.Add)));
+            var groups = new List<PluGroup> { new PluGroup { GroupHeaderMemory = 1, GroupItemsMemory = { 2, 3 } } };
+            Assert.Equal(CommandResult.Ok, AsyncRun(Ws.SendPluAllAsync(plus, groups, progress.Add)));
 
             Assert.Equal(new[] { 50, 100 }, progress);
             Assert.Equal(new[] { 1, 2, 3 }, plus.Take(3).Select(p => p.Memory));
             Assert.Equal((byte)128, plus[0].GroupId);
             Assert.Equal(new[] { 1, 2, 0, -1 }, plus.Take(4).Select(p => p.RefPluIndex));
-            Assert.Equal(Hex(new byte[] { 50, 0, 0, 0, 0, 0, 42, 1, 0 }, plus.Take(42).SelectMany(p => p.ToBytes()).ToArray()), _scale.Sent(13));
-            Assert.Equal(Hex(new byte[] { 50, 0, 0, 0, 1, 0, 8, 0, 1 }, plus.Skip(42).SelectMany(p => p.ToBytes()).ToArray()), _scale.Sent(13));
+            var pages = new[] { _scale.Sent(13), _scale.Sent(13) };
+            Assert.Equal(Hex(new byte[] { 50, 0, 0, 0, 0, 0, 42, 1, 0 }, plus.Take(42).SelectMany(p => p.ToBytes()).ToArray()), pages[0]);
+            Assert.Equal(Hex(new byte[] { 50, 0, 0, 0, 1, 0, 8, 0, 1 }, plus.Skip(42).SelectMany(p => p.ToBytes()).ToArray()), pages[1]);
+
+            // The same list and groups sent again go out the same.
+            Assert.Equal(CommandResult.Ok, AsyncRun(Ws.SendPluAllAsync(plus, groups)));
+            Assert.Equal(pages, new[] { _scale.Sent(13), _scale.Sent(13) });
         }
 
         [Fact]
@@ -248,6 +297,29 @@ namespace Backend.Tests
             _scale.Push(100, ScaleLibraryTests.InvoicePayload(serial: 9001, invoiceNo: 1234));
             Assert.Equal(Hex(Int(9001), new byte[] { 1 }), _scale.Sent(18));
             lock (received) Assert.Single(received);
+
+            // A second scale at 127.0.0.1, whose frames the same listener takes: what the server
+            // sends it comes back to that listener, which can't read it, so it never answers.
+            Assert.Equal(CommandResult.Ok, NetworkManager.AddWorkstation("127.0.0.1", 8, out var silent));
+            var signature = (byte[])typeof(Workstation).GetField("_arHash", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(silent);
+            NetworkManager.Timeout = 2000;
+            try
+            {
+                var message = silent.SendMessageAsync("Hi", "Sale");
+                Thread.Sleep(500);
+                // Its invoice is answered while the message waits for its own answer.
+                var payload = ScaleLibraryTests.InvoicePayload(serial: 9002, invoiceNo: 1235);
+                var frame = new byte[] { 0xAB, 0 }.Concat(signature).Concat(new byte[] { 100 }).Concat(BitConverter.GetBytes((short)payload.Length)).Concat(payload).Concat(new byte[] { 0xBB }).ToArray();
+                using (var client = new TcpClient("127.0.0.1", Port))
+                    client.GetStream().Write(frame, 0, frame.Length);
+                Assert.Equal(CommandResult.Timout, AsyncRun(message));
+            }
+            finally
+            {
+                NetworkManager.Timeout = 7000;
+                NetworkManager.Stop();
+                _scale.Serve();
+            }
         }
 
         [Fact]

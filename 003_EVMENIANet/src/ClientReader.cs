@@ -32,7 +32,7 @@ namespace EVMENIA.Net
                         list.AddRange(buf.Take(len));
                         Thread.Sleep(100);
                     }
-                    if (list.Count > 0) ProcessData(list.ToArray(), list.Count);
+                    if (list.Count > 0) ProcessData(list.ToArray(), list.Count).Wait();
                     var length = list.Count;
                 }
             }
@@ -57,7 +57,7 @@ namespace EVMENIA.Net
                         Thread.Sleep(100);
                     }
                     if (list.Count > 0)
-                        ProcessData(list.ToArray(), list.Count);
+                        await ProcessData(list.ToArray(), list.Count);
                     var length = list.Count;
                 }
             }
@@ -84,13 +84,13 @@ namespace EVMENIA.Net
             index += b;
             return n;
         }
-        private async void ProcessData(byte[] data, int count)
+        private async Task ProcessData(byte[] data, int count)
         {
             if (data == null || count < 7 || data.Length < count) return;
             if (!_ws.IsSignatureValid(data, 2)) return;
             var cmd = data[6];
             if (cmd == 117) await _ws.ResponseToTest();
-            else if (cmd == 100) _ws.InvoiceDataReceived(data, count, 1, 1);
+            else if (cmd == 100) await _ws.InvoiceDataReceived(data, count, 1, 1);
             else _ws.DataReceived(cmd, data, count);
         }
 

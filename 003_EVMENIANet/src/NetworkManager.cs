@@ -72,9 +72,11 @@ namespace EVMENIA.Net
             {
                 while (_bPingRunning)
                 {
-                    // Walks the live list without the lock, so AddWorkstation or Stop changing it
-                    // during a pass can throw and end the loop without setting _eventStop.
-                    foreach (var wks in WorkstationList)
+                    // Walks a copy taken under the lock, so AddWorkstation or Stop may change the
+                    // list during a pass.
+                    Workstation[] list;
+                    lock (_locker) list = WorkstationList.ToArray();
+                    foreach (var wks in list)
                     {
                         var result = await PingNetworkAsync(wks.WorkstationIP);
                         wks.NetworkPingResult(result);
@@ -88,7 +90,7 @@ namespace EVMENIA.Net
 
         private static async Task<byte> PingNetworkAsync(string ip)
         {
-            var x = new Ping();
+            using var x = new Ping();
             var reply = await x.SendPingAsync(ip, 1000);
             // 1 means the host answered within one second, 2 means any other status.
             return reply.Status == IPStatus.Success ? (byte)1 : (byte)2;
@@ -130,13 +132,16 @@ namespace EVMENIA.Net
                     return CommandResult.InvalidIP;
                 }
 
-                if (WorkstationList.Exists(e => e.WorkstationIP.Equals(ip)))
+                lock (_locker)
                 {
-                    return CommandResult.DuplicateIP;
-                }
+                    if (WorkstationList.Exists(e => e.WorkstationIP.Equals(ip)))
+                    {
+                        return CommandResult.DuplicateIP;
+                    }
 
-                var wks = new Workstation(ip, Port, wsNo);
-                WorkstationList.Add(wks);
+                    var wks = new Workstation(ip, Port, wsNo);
+                    WorkstationList.Add(wks);
+                }
                 // The first workstation added starts the listener and the ping loop; later adds
                 // reuse them.
                 if (!IsServerRunning)
@@ -245,9 +250,12 @@ namespace EVMENIA.Net
                     // loop as well.
                     var client = await (_tcpListener?.AcceptTcpClientAsync());
                     var clientWorkstation = GetScaleByIP(GetClientIP(client));
-                    // Connections from unknown addresses are skipped without being closed.
+                    // Connections from unknown addresses are closed and skipped.
                     if (clientWorkstation == null)
+                    {
+                        client.Close();
                         continue;
+                    }
                     var reader = new ClientReader(clientWorkstation);
                     if (IsAsync)
                     {
@@ -261,7 +269,10 @@ namespace EVMENIA.Net
             catch (Exception) when (_pCancellationToken.IsCancellationRequested)
             { }
             catch (Exception)
-            { }
+            {
+                // The listener couldn't start or accept, so the server no longer runs.
+                IsServerRunning = false;
+            }
             finally
             {
                 if (_tcpListener != null)

@@ -153,25 +153,24 @@ namespace EVMENIA.Net
 
         #region public methods
 
-        private CommandResult RunSync(Task<CommandResult> task)
+        private CommandResult RunSync(Func<Task<CommandResult>> task)
         {
-            task.Wait();
-            return task.Result;
+            return AsyncHelper.RunSync(task);
         }
 
-        public CommandResult SendSystemSetting(SystemSetting setting) => RunSync(SendSystemSettingAsync(setting));
-        public CommandResult SendPaidInvoiceRFID(string code) => RunSync(SendPaidInvoiceRFIDAsync(code));
-        public CommandResult SendRFIDSetting(RFIDSetting setting) => RunSync(SendRFIDSettingAsync(setting));
-        public CommandResult SendPrinterSetting(PrinterSetting setting) => RunSync(SendPrinterSettingAsync(setting));
-        public CommandResult SendUserSetting(UserSetting setting) => RunSync(SendUserSettingAsync(setting));
-        public CommandResult SendBarcodeSetting(BarcodeSetting setting) => RunSync(SendBarcodeSettingAsync(setting));
-        public CommandResult UpdateDateTime(DateTime dt) => RunSync(UpdateDateTimeAsync(dt));
+        public CommandResult SendSystemSetting(SystemSetting setting) => RunSync(() => SendSystemSettingAsync(setting));
+        public CommandResult SendPaidInvoiceRFID(string code) => RunSync(() => SendPaidInvoiceRFIDAsync(code));
+        public CommandResult SendRFIDSetting(RFIDSetting setting) => RunSync(() => SendRFIDSettingAsync(setting));
+        public CommandResult SendPrinterSetting(PrinterSetting setting) => RunSync(() => SendPrinterSettingAsync(setting));
+        public CommandResult SendUserSetting(UserSetting setting) => RunSync(() => SendUserSettingAsync(setting));
+        public CommandResult SendBarcodeSetting(BarcodeSetting setting) => RunSync(() => SendBarcodeSettingAsync(setting));
+        public CommandResult UpdateDateTime(DateTime dt) => RunSync(() => UpdateDateTimeAsync(dt));
 
         public PingResult Ping() => AsyncHelper.RunSync(()=>PingAsync());
 
-        public CommandResult SendPluAll(List<IPlu> plus) => RunSync(SendPluAllAsync(plus));
-        public CommandResult SendPluFast(List<IPlu> plus) => RunSync(SendPluFastAsync(plus));
-        public CommandResult SendPluSingle(Plu plu) => RunSync(SendPluSingleAsync(plu));
+        public CommandResult SendPluAll(List<IPlu> plus) => RunSync(() => SendPluAllAsync(plus));
+        public CommandResult SendPluFast(List<IPlu> plus) => RunSync(() => SendPluFastAsync(plus));
+        public CommandResult SendPluSingle(Plu plu) => RunSync(() => SendPluSingleAsync(plu));
 
         public async Task<PingResult> PingAsync()
         {
@@ -493,7 +492,13 @@ namespace EVMENIA.Net
                         return CommandResult.DefineAtleastOneFullaccessUser;
 
                     if (actionsIndex > 0)
+                    {
                         setting.Users.Move(actionsIndex, 0);
+                        // The active user is kept: the moved user is now first, and those before it
+                        // are one place later.
+                        if (setting.ActiveUserIndex <= actionsIndex)
+                            setting.ActiveUserIndex = (byte)(setting.ActiveUserIndex == actionsIndex ? 0 : setting.ActiveUserIndex + 1);
+                    }
 
                     commandList.AddRange(DataPacking.GetUserSettingBytes(setting));
 
@@ -940,6 +945,9 @@ namespace EVMENIA.Net
 
             if (groups != null)
             {
+                // Links left by an earlier send of these PLUs are cleared, so only these groups count.
+                plus.ForEach(p => { p.GroupId = 0; p.RefPluIndex = -1; });
+
                 foreach (var group in groups)
                 {
                     if (group.GroupItemsMemory.Count > 15)
@@ -1033,9 +1041,9 @@ namespace EVMENIA.Net
                 //Message length is not more than 35 chars
                 if (string.IsNullOrEmpty(subject) && string.IsNullOrEmpty(text))
                     return CommandResult.NothingToSend;
-                if (subject.Length > 10)
+                if (subject?.Length > 10)
                     return CommandResult.SubjectMoreThan_10;
-                if (text.Length > 35)
+                if (text?.Length > 35)
                     return CommandResult.TextMoreThan_35;
                 if (duration > 60)
                     return CommandResult.DurationMoreThan_60;
@@ -1143,7 +1151,7 @@ namespace EVMENIA.Net
             }
         }
 
-        internal async void InvoiceDataReceived(byte[] buf, int count, int part = 1, int parts = 1)
+        internal async Task InvoiceDataReceived(byte[] buf, int count, int part = 1, int parts = 1)
         {
             var index = 7;
 
@@ -1269,8 +1277,12 @@ namespace EVMENIA.Net
 
             var res = await SendDataAsync(commandList.GetPacketBytes(), cmd);
 
-            _pFeedback.Set();
-            _pFeedback.Clear();
+            // A command that awaits its own answer keeps the shared feedback.
+            if (!_pFeedback.IsBusy)
+            {
+                _pFeedback.Set();
+                _pFeedback.Clear();
+            }
 
             return res;
         }
@@ -1295,9 +1307,13 @@ namespace EVMENIA.Net
         private async Task<CommandResult> SendDataAsync(byte[] buf, byte cmd)
         {
             CommandResult res = CommandResult.Error;
+            // The invoice feedback and the test answer get no answer, so they leave the shared
+            // feedback to a command that may be waiting for its own.
+            var answered = cmd != (byte)NetSDK.TransferTypes.Feedback && cmd != (byte)NetSDK.TransferTypes.RespondToTest;
             try
             {
-                _pFeedback.Reset(cmd);
+                if (answered)
+                    _pFeedback.Reset(cmd);
                 using (var client = new TcpClient())
                 {
                     Thread.Sleep(NetworkManager.NetworkDelay);
@@ -1313,12 +1329,10 @@ namespace EVMENIA.Net
                     }
                 }
 
-                if (cmd == (byte)NetSDK.TransferTypes.Feedback || cmd == (byte)NetSDK.TransferTypes.RespondToTest)
-                    _pFeedback.Set();
-                else
+                if (answered)
                     _pFeedback.Wait();
 
-                res = _pFeedback.IsSet ? CommandResult.Ok : CommandResult.Timout;
+                res = !answered || _pFeedback.IsSet ? CommandResult.Ok : CommandResult.Timout;
             }
             catch (Exception ex)
             {
@@ -1326,7 +1340,8 @@ namespace EVMENIA.Net
             }
             finally
             {
-                _pFeedback.Complete();
+                if (answered)
+                    _pFeedback.Complete();
             }
 
             return res;
