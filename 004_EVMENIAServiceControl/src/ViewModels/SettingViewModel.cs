@@ -68,6 +68,7 @@ namespace EVMENIA.Service.Control.ViewModels
             }
             catch (Exception ex)
             {
+                Busy = false;
                 ShowError(ex);
             }
         }
@@ -269,13 +270,14 @@ namespace EVMENIA.Service.Control.ViewModels
 
                 if (answer == MessageBoxResult.Yes)
                 {
-                    // SelectedScale is read again after the await, so the selection must not
-                    // change while the delete runs.
-                    await _scaleRepository.RemoveAsync(SelectedScale);
+                    // The scale is taken once, so a selection changed while the delete runs
+                    // doesn't change which entry leaves the list.
+                    var scale = SelectedScale;
+                    await _scaleRepository.RemoveAsync(scale);
 
                     // The entry leaves the list only after RemoveAsync completes. If the
                     // repository throws, the list and DataChanged stay as they were.
-                    ScaleList.Remove(SelectedScale);
+                    ScaleList.Remove(scale);
                     DataChanged = true;
                 }
             }

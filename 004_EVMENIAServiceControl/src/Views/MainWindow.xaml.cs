@@ -79,17 +79,18 @@ public partial class MainWindow : DXWindow
     /// </summary>
     private void RelocateWindow()
     {
-        Left = SystemParameters.WorkArea.Width - ActualWidth ;
-        Top  = SystemParameters.WorkArea.Height - ActualHeight ;
+        Left = SystemParameters.WorkArea.Right - ActualWidth ;
+        Top  = SystemParameters.WorkArea.Bottom - ActualHeight ;
     }
 
     protected override void OnClosing( System.ComponentModel.CancelEventArgs e )
     {
-        // The mutex is released only on a real shutdown; a plain close keeps the instance alive in
-        // the tray.
+        // The mutex is released and the tray icon removed only on a real shutdown; a plain close
+        // keeps the instance alive in the tray.
         if ( _allowShutdown )
         {
             ApplicationHelper.ReleaseMutex() ;
+            _notifyIcon?.Dispose() ;
             return ;
         }
 
