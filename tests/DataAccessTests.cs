@@ -1,4 +1,7 @@
 using System;
+using System.Data.Entity;
+using System.Data.Entity.Core.Metadata.Edm;
+using System.Data.Entity.Infrastructure;
 using System.Data.SqlClient;
 using System.Diagnostics;
 using System.IO;
@@ -43,6 +46,17 @@ namespace Backend.Tests
             var detail = new EF.InvoiceDetail { InvoiceHeaderId = 99 };
             ObjectHelper.CopyProperties(new Model.InvoiceDetail(), detail);
             Assert.Equal(99, detail.InvoiceHeaderId);
+        }
+
+        [Fact]
+        public void MessageTextIsWrittenToTheDatabase()
+        {
+            // The context maps its entities by their attributes alone, as this builder does.
+            var builder = new DbModelBuilder();
+            builder.Entity<EF.Message>();
+            var model = builder.Build(new DbProviderInfo("System.Data.SqlClient", "2008"));
+            var text = model.StoreModel.EntityTypes.Single(e => e.Name == "Message").Properties.Single(p => p.Name == "Text");
+            Assert.Equal(StoreGeneratedPattern.None, text.StoreGeneratedPattern);
         }
 
         [Fact]

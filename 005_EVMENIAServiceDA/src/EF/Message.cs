@@ -18,10 +18,9 @@ namespace EVMENIA.Service.DA.EF
         [MaxLength(10)]
         public string Subject { get; set; }
         /// <summary>
-        /// Computed means EF never writes Text on insert or update and reads the stored value back
-        /// after saving, so the empty default only exists in memory.
+        /// Written on insert and update like any other column; a message given no text stores an
+        /// empty one.
         /// </summary>
-        [DatabaseGenerated(DatabaseGeneratedOption.Computed)]
         [MaxLength(35)]
         public string Text { get; set; } = string.Empty;
         public byte Duration { get; set; }

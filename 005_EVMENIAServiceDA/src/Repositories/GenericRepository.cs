@@ -121,8 +121,10 @@ namespace EVMENIA.Service.DA.Repositories
 
             using (var ctx = new EF.GarviLixDataContext())
             {
-                // RemoveRange on this fresh context works only for entities it can attach;
-                // detached instances are not tracked here.
+                // The entities come detached from other contexts, so they are attached to this
+                // fresh one before RemoveRange marks them deleted.
+                foreach (var entity in entities)
+                    ctx.Set<T>().Attach(entity);
                 ctx.Set<T>().RemoveRange(entities);
                 await ctx.SaveChangesAsync();
             }
