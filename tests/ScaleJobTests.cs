@@ -302,6 +302,7 @@ namespace Backend.Tests
             // sends it comes back to that listener, which can't read it, so it never answers.
             Assert.Equal(CommandResult.Ok, NetworkManager.AddWorkstation("127.0.0.1", 8, out var silent));
             var signature = (byte[])typeof(Workstation).GetField("_arHash", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(silent);
+            var timeout = NetworkManager.Timeout;
             NetworkManager.Timeout = 2000;
             try
             {
@@ -316,7 +317,7 @@ namespace Backend.Tests
             }
             finally
             {
-                NetworkManager.Timeout = 7000;
+                NetworkManager.Timeout = timeout;
                 NetworkManager.Stop();
                 _scale.Serve();
             }
