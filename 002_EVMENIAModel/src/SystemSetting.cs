@@ -78,8 +78,8 @@ namespace EVMENIA.Model
             }
         }
         /// <summary>
-        /// The stored value is the one SafeText leaves after being given 29, so reading it back may
-        /// not equal what was assigned.
+        /// The stored value is the one SafeText leaves after being given MAX_NAME_LENGTH, so reading
+        /// it back may not equal what was assigned.
         /// </summary>
         public string GorfehName
         {
@@ -91,7 +91,7 @@ namespace EVMENIA.Model
                     _stGorfehName = value;
                     // Runs after the assignment and before the notification, so listeners see the
                     // processed text.
-                    SafeText(ref _stGorfehName, 29);
+                    SafeText(ref _stGorfehName, ConstDefined.Size.MAX_NAME_LENGTH);
                     RaisePropertyChanged("GorfehName");
                 }
             }
@@ -120,8 +120,8 @@ namespace EVMENIA.Model
             _bPackingTareActive = _bMemoryMap = false;
 
 
-            // Currency type defaults to 1, not 0.
-            _btCurrencyType = 1;
+            // Currency type defaults to RIAL, not 0.
+            _btCurrencyType = ConstDefined.Currency.RIAL;
             _btWorkstationNo = 0;
             _stGorfehName = string.Empty;
         }
