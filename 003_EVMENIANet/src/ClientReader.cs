@@ -33,7 +33,6 @@ namespace EVMENIA.Net
                         Thread.Sleep(100);
                     }
                     if (list.Count > 0) ProcessData(list.ToArray(), list.Count).Wait();
-                    var length = list.Count;
                 }
             }
             catch (Exception)
@@ -58,7 +57,6 @@ namespace EVMENIA.Net
                     }
                     if (list.Count > 0)
                         await ProcessData(list.ToArray(), list.Count);
-                    var length = list.Count;
                 }
             }
             catch (Exception)

@@ -60,7 +60,7 @@ namespace EVMENIA.Net
 
 
         /// <summary>
-        /// Network Ping fro whole IP list
+        /// Network Ping for whole IP list
         /// </summary>
         private static void StartNetworkPing()
         {
@@ -90,10 +90,10 @@ namespace EVMENIA.Net
 
         private static async Task<byte> PingNetworkAsync(string ip)
         {
-            using var x = new Ping();
-            var reply = await x.SendPingAsync(ip, 1000);
-            // 1 means the host answered within one second, 2 means any other status.
-            return reply.Status == IPStatus.Success ? (byte)1 : (byte)2;
+            using var ping = new Ping();
+            var reply = await ping.SendPingAsync(ip, 1000);
+            // YES means the host answered within one second, NO means any other status.
+            return reply.Status == IPStatus.Success ? Model.ConstDefined.PingResult.YES : Model.ConstDefined.PingResult.NO;
         }
 
 

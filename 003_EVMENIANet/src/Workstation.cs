@@ -115,7 +115,7 @@ namespace EVMENIA.Net
         private NetworkStream NetStream => _tcpWorkstation.GetStream();
         private TcpClient WorkstationClient => _tcpWorkstation;
 
-        private bool IsConnected => _tcpWorkstation?.Connected ?? false ? true : false;
+        private bool IsConnected => _tcpWorkstation?.Connected ?? false;
 
         public Exception LastException { get; private set; }
 
@@ -143,7 +143,7 @@ namespace EVMENIA.Net
             _pInvoiceParser = new InvoiceParser();
 
             _btPingTry = 3;
-            _btPingResult = 0;
+            _btPingResult = ConstDefined.PingResult.NONE;
 
             NetworkConnectionType = NetworkConnectionTypes.WiFi;
             NetworkLanDelay = 100;
@@ -174,7 +174,7 @@ namespace EVMENIA.Net
 
         public async Task<PingResult> PingAsync()
         {
-            PingResult test = new PingResult();
+            PingResult res = new PingResult();
 
             try
             {
@@ -184,7 +184,6 @@ namespace EVMENIA.Net
                 var cmd = (byte)NetSDK.TransferTypes.WorkstationName;
                 var cl = new CommandPacket(cmd, _arHash);
 
-                var res = test;
                 res.Result = await SendDataAsync(cl.GetPacketBytes(), cmd);
 
                 if (res.Result == CommandResult.Ok)
@@ -198,13 +197,13 @@ namespace EVMENIA.Net
                     }
                 }
 
-                return test;
+                return res;
             }
             catch (Exception ex)
             {
                 LastException = ex;
-                test.Result = CommandResult.ExeptionError;
-                return test;
+                res.Result = CommandResult.ExeptionError;
+                return res;
             }
         }
 
@@ -220,7 +219,7 @@ namespace EVMENIA.Net
                 CommandPacket commandList = new CommandPacket(cmd, _arHash);
                 commandList.AddRange(DataPacking.GetStringBytes("ER490"));
                 Thread.Sleep(1000);
-                var res = await SendDataAsync(commandList.GetPacketBytes(), cmd);
+                await SendDataAsync(commandList.GetPacketBytes(), cmd);
             }
             catch (Exception)
             {
@@ -333,7 +332,7 @@ namespace EVMENIA.Net
                 if (setting.WorkstationNo > 99)
                     return CommandResult.IncorrectWorkstationNo;
 
-                if (setting.CurrencyType != 1 && setting.CurrencyType != 2)
+                if (setting.CurrencyType != ConstDefined.Currency.RIAL && setting.CurrencyType != ConstDefined.Currency.TOMAN)
                     return CommandResult.ErrorInCurrency;
 
                 if (setting.DisplayBrightness > 15 || setting.DisplayBrightness < 0)
@@ -373,10 +372,10 @@ namespace EVMENIA.Net
 
                 setting.PrintColor -= (byte)(setting.PrintColor % 10);
 
-                if (setting.HeaderFontSize != 1 && setting.HeaderFontSize != 0)
+                if (setting.HeaderFontSize != ConstDefined.PrinterFontSize.LARGE && setting.HeaderFontSize != ConstDefined.PrinterFontSize.SMALL)
                     return CommandResult.ErrorInFontSize;
 
-                if (setting.TitleFontSize != 1 && setting.TitleFontSize != 0)
+                if (setting.TitleFontSize != ConstDefined.PrinterFontSize.LARGE && setting.TitleFontSize != ConstDefined.PrinterFontSize.SMALL)
                     return CommandResult.ErrorInFontSize;
 
                 setting.PrintCount %= 100;
@@ -462,7 +461,7 @@ namespace EVMENIA.Net
                     if (setting.ActiveUserIndex >= setting.Users.Count)
                         return CommandResult.InvalidActiveUserIndex;
 
-                    if (setting.Users.Count == 0 || setting.Users.Count > 10)
+                    if (setting.Users.Count == 0 || setting.Users.Count > ConstDefined.Size.MAX_USER_COUNT)
                         return CommandResult.InvalidNumberOfUsers;
 
                     var userIndex = 0;
@@ -616,7 +615,7 @@ namespace EVMENIA.Net
                         return ret;
 
                     var plu = plus[i];
-                    plu.Attrib = 0x4e;
+                    plu.Attrib = ConstDefined.PluAtrib.NORMAL;
                 }
 
                 //validation of plues for repeat
@@ -739,7 +738,7 @@ namespace EVMENIA.Net
                         return ret;
 
                     var plu = plus[i];
-                    plu.Attrib = 0x4e;
+                    plu.Attrib = ConstDefined.PluAtrib.NORMAL;
                 }
 
                 //validation of plues for repeat
@@ -770,11 +769,11 @@ namespace EVMENIA.Net
                     return ret;
                 }
 
-                var pluPerGroup = plus[0].PLU_PER_PAGE;
+                var pluPerPage = plus[0].PLU_PER_PAGE;
 
-                cnt = plus.Count / pluPerGroup;
+                cnt = plus.Count / pluPerPage;
 
-                if (plus.Count % pluPerGroup > 0)
+                if (plus.Count % pluPerPage > 0)
                     cnt++;
 
                 Global.Counter = 0;
@@ -888,7 +887,7 @@ namespace EVMENIA.Net
                 if (group.GroupItemsMemory.Count <= 0)
                     return CommandResult.NoItemsInGroupDefined;
 
-                if (group.GroupItemsMemory.Count > 15)
+                if (group.GroupItemsMemory.Count > ConstDefined.Size.MAX_GROUP_ITEMS)
                     return CommandResult.CountOfGroupItemsMoreThanMaxNumber;
             }
 
@@ -908,13 +907,13 @@ namespace EVMENIA.Net
 
             if (plu.Tax > 50) { return CommandResult.IncorrectTaxAmount; }
 
-            if (plu.DiscountType == 1)
+            if (plu.DiscountType == ConstDefined.DiscountType.PERCENT)
             {
                 if(plu.DiscountAmountMin>100 || plu.DiscountAmountMax > 100)
                     return CommandResult.IncorrectDiscountAmount;
             }
 
-            if (plu.Attrib == 0x4e && plu.UnitPrice <= 10)
+            if (plu.Attrib == ConstDefined.PluAtrib.NORMAL && plu.UnitPrice <= 10)
                 return CommandResult.IncorrectPluSalePrice;
 
             return CommandResult.Ok;
@@ -950,7 +949,7 @@ namespace EVMENIA.Net
 
                 foreach (var group in groups)
                 {
-                    if (group.GroupItemsMemory.Count > 15)
+                    if (group.GroupItemsMemory.Count > ConstDefined.Size.MAX_GROUP_ITEMS)
                         return CommandResult.NumberOfItemsInGroupsMoreThanMaxNumber;
 
                     for (int j = 0; j < group.GroupItemsMemory.Count; j++)
@@ -986,36 +985,36 @@ namespace EVMENIA.Net
         private CommandResult NormalizePluGroup(List<PluV2> plus, List<PluGroup> groups)
         {
             //sorting plues by memory
-            plus.Sort((a, b) => { return ((Plu)a).Memory.CompareTo(((Plu)b).Memory); });
+            plus.Sort((a, b) => { return a.Memory.CompareTo(b.Memory); });
 
             if (groups != null)
             {
                 foreach (var group in groups)
                 {
-                    if (group.GroupItemsMemory.Count > 15)
+                    if (group.GroupItemsMemory.Count > ConstDefined.Size.MAX_GROUP_ITEMS)
                         return CommandResult.NumberOfItemsInGroupsMoreThanMaxNumber;
 
                     for (int j = 0; j < group.GroupItemsMemory.Count; j++)
                     {
                         var tempPlu = PluByMemory(plus, group.GroupItemsMemory[j]);
 
-                        if (((Plu)tempPlu).RefPluIndex != -1)
+                        if (tempPlu.RefPluIndex != -1)
                             return CommandResult.PluUsedInMultipleGroups;
 
-                        ((Plu)tempPlu).GroupId = 0;
-                        ((Plu)tempPlu).RefPluIndex = 0;
+                        tempPlu.GroupId = 0;
+                        tempPlu.RefPluIndex = 0;
 
                         if (j == 0)
                         {
                             var headerPlu = PluByMemory(plus, group.GroupHeaderMemory);
 
-                            ((Plu)headerPlu).GroupId = 128;
-                            ((Plu)headerPlu).RefPluIndex = ((Plu)tempPlu).Memory - 1;
+                            headerPlu.GroupId = 128;
+                            headerPlu.RefPluIndex = tempPlu.Memory - 1;
                         }
                         else
                         {
                             var refPlu = PluByMemory(plus, group.GroupItemsMemory[j - 1]);
-                            ((Plu)refPlu).RefPluIndex = ((Plu)tempPlu).Memory - 1;
+                            refPlu.RefPluIndex = tempPlu.Memory - 1;
                         }
 
                     }
@@ -1080,16 +1079,16 @@ namespace EVMENIA.Net
                 if (setting.TaxPercent > 50)
                     return CommandResult.IncorrectTaxAmount;
 
-                if (setting.RoundType != 1 && setting.RoundType != 2)
+                if (setting.RoundType != ConstDefined.RoundType.DOWN && setting.RoundType != ConstDefined.RoundType.NORMAL)
                     return CommandResult.ErrorRoundType;
 
                 switch (setting.Round)
                 {
-                    case 0:
-                    case 5:
-                    case 10:
-                    case 25:
-                    case 50:
+                    case ConstDefined.RoundAmount.NONE:
+                    case ConstDefined.RoundAmount.ROUND_50:
+                    case ConstDefined.RoundAmount.ROUND_100:
+                    case ConstDefined.RoundAmount.ROUND_250:
+                    case ConstDefined.RoundAmount.ROUND_500:
                         break;
                     default:
                         return CommandResult.ErrorRoundAmount;
@@ -1133,7 +1132,7 @@ namespace EVMENIA.Net
 
             switch (res)
             {
-                case 1:
+                case ConstDefined.PingResult.YES:
                     if (WorkstationStatus == (byte)WorkstationStatuses.Unknown || WorkstationStatus == (byte)WorkstationStatuses.Unavailable)
                     {
                         if (_deviceFoundTry > 0)
@@ -1145,7 +1144,7 @@ namespace EVMENIA.Net
                         WorkstationStatus = (byte)WorkstationStatuses.Offline;
                     }
                     break;
-                case 2:
+                case ConstDefined.PingResult.NO:
                     WorkstationStatus = (byte)WorkstationStatuses.Unavailable;
                     break;
             }
@@ -1364,7 +1363,7 @@ namespace EVMENIA.Net
             }
 
 
-            if (valid==true)
+            if (valid)
                 LastInvoiceSerialReceived = _pInvoiceHeader.InvoiceSerialNo;
             return valid;
         }
@@ -1407,7 +1406,6 @@ namespace EVMENIA.Net
         {
             CloseClient();
             _pTokenSource.Cancel();
-            var ss = new SystemSetting();
         }
 
 

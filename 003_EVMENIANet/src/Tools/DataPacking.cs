@@ -2,7 +2,6 @@ using EVMENIA.Model;
 using EVMENIA.Model.Core;
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using System.Text;
 
@@ -19,7 +18,6 @@ namespace EVMENIA.Net.Tools
         /// </summary>
         public static string GetUpdateDateTimeString(DateTime dt)
         {
-            PersianCalendar p = new PersianCalendar();
             StringBuilder res = new StringBuilder();
 
             res.AppendCmd(dt.Hour);
@@ -126,7 +124,7 @@ namespace EVMENIA.Net.Tools
 
             // The device always receives 10 user records. Unused slots are filled with a default
             // user, while the count byte above still gives the real number of users.
-            for (int i = 0; i < 10; i++)
+            for (int i = 0; i < ConstDefined.Size.MAX_USER_COUNT; i++)
             {
                 if (i < setting.Users.Count)
                 {
@@ -160,8 +158,8 @@ namespace EVMENIA.Net.Tools
                 ConvertBoolToByte(user.Discount),
                 ConvertBoolToByte(user.RejectInvoice)
             };
-            res.AddRange(GetStringBytes(user.UserName, 29));
-            res.AddRange(GetStringBytes(user.Password, 5));
+            res.AddRange(GetStringBytes(user.UserName, ConstDefined.Size.MAX_NAME_LENGTH));
+            res.AddRange(GetStringBytes(user.Password, ConstDefined.Size.MAX_PASSWORD_LENGTH));
             return res;
         }
 
@@ -212,7 +210,7 @@ namespace EVMENIA.Net.Tools
             // BitConverter writes a bool as a single byte.
             res.AddRange(BitConverter.GetBytes(setting.IsActive));
             res.AddRange(BitConverter.GetBytes(setting.TakeSensorEnable));
-            res.AddRange(GetStringBytes(setting.ShopName, 29));
+            res.AddRange(GetStringBytes(setting.ShopName, ConstDefined.Size.MAX_NAME_LENGTH));
             res.AddRange(GetStringBytes(setting.ExpireDate, 29));
             res.Add(setting.DefinedSize);
             res.Add(setting.PrintCount);
@@ -256,7 +254,7 @@ namespace EVMENIA.Net.Tools
             List<byte> res = new List<byte>();
             // Pads the caller's own list to at least 60 entries with zeros. A longer list is sent
             // whole.
-            while (setting.CustomBarcodeData.Count < 60)
+            while (setting.CustomBarcodeData.Count < ConstDefined.Size.MAX_CUSTOM_BARCODE_LENGTH)
                 setting.CustomBarcodeData.Add(0);
 
             res.Add(setting.LineBarcodeType);
@@ -277,7 +275,7 @@ namespace EVMENIA.Net.Tools
         public static IEnumerable<byte> GetSystemSettingBytes(SystemSetting setting)
         {
             var res = new List<byte>();
-            res.AddRange(GetStringBytes(setting.GorfehName, 29));
+            res.AddRange(GetStringBytes(setting.GorfehName, ConstDefined.Size.MAX_NAME_LENGTH));
             res.Add(setting.WorkstationNo);
             res.Add(ConvertBoolToByte(setting.Beep));
             res.Add(ConvertBoolToByte(setting.PackingTareActive));
@@ -297,12 +295,12 @@ namespace EVMENIA.Net.Tools
             // sent as a 40-byte field.
             for (int i = 0; i < 4; i++)
             {
-                res.AddRange(GetStringBytes(setting.UpperTitle[i], 39));
+                res.AddRange(GetStringBytes(setting.UpperTitle[i], ConstDefined.Size.MAX_HEADER_FOOTER_LENGTH));
             }
 
             for (int i = 0; i < 3; i++)
             {
-                res.AddRange(GetStringBytes(setting.LowerTitle[i], 39));
+                res.AddRange(GetStringBytes(setting.LowerTitle[i], ConstDefined.Size.MAX_HEADER_FOOTER_LENGTH));
             }
 
             res.Add(setting.HeaderFontSize);
@@ -375,7 +373,7 @@ namespace EVMENIA.Net.Tools
             {
                 for (int i = 0; i <= len; i++)
                 {
-                    bytes.Add((byte)0);
+                    bytes.Add(0);
                 }
             }
             else
@@ -390,7 +388,7 @@ namespace EVMENIA.Net.Tools
                 // because code page 1256 writes one byte per character.
                 for (int i = text.Length; i <= len; i++)
                 {
-                    bytes.Add((byte)0);
+                    bytes.Add(0);
                 }
             }
 
@@ -416,7 +414,7 @@ namespace EVMENIA.Net.Tools
             {
                 // Tare numbers are sent zero-based, with each name in a 30-byte field.
                 bytes.AddRange(BitConverter.GetBytes(item.No - 1));
-                bytes.AddRange(GetStringBytes(item.Name, 29));
+                bytes.AddRange(GetStringBytes(item.Name, ConstDefined.Size.MAX_NAME_LENGTH));
                 bytes.AddRange(BitConverter.GetBytes(item.Amount));
             }
 
@@ -427,8 +425,8 @@ namespace EVMENIA.Net.Tools
         {
             List<byte> bytes = new List<byte>();
             // The subject is 10 bytes and the text is 35, both zero-terminated.
-            bytes.AddRange(GetStringBytes(subject, 9));
-            bytes.AddRange(GetStringBytes(text, 34));
+            bytes.AddRange(GetStringBytes(subject, ConstDefined.Size.MAX_MESSAGE_SUBJECT_LENGTH));
+            bytes.AddRange(GetStringBytes(text, ConstDefined.Size.MAX_MESSAGE_TEXT_LENGTH));
             bytes.AddRange(BitConverter.GetBytes(duration));
             bytes.Add(ConvertBoolToByte(beep));
 
