@@ -61,9 +61,9 @@ namespace EVMENIA.Service.Control.ViewModels
 
                 ScaleList.Clear();
 
-                foreach (var notice in data)
+                foreach (var scale in data)
                 {
-                    ScaleList.Add(notice);
+                    ScaleList.Add(scale);
                 }
             }
             catch (Exception ex)
@@ -382,9 +382,9 @@ namespace EVMENIA.Service.Control.ViewModels
                     // and a round trip worked with these credentials.
                     var command = new SqlCommand("SELECT GETDATE()", conn);
                     conn.Open();
-                    var result = command.ExecuteScalar();
+                    command.ExecuteScalar();
 
-                    DXMessageBox.Show(Application.Current.MainWindow, $"연결 성공", "", MessageBoxButton.OK, MessageBoxImage.Information);
+                    DXMessageBox.Show(Application.Current.MainWindow, "연결 성공", "", MessageBoxButton.OK, MessageBoxImage.Information);
                 }
             }
             catch (Exception)

@@ -35,35 +35,34 @@ public partial class MainWindow : DXWindow
             return ;
         }
         
-        var title = "EVMENIA.Service " + Assembly.GetExecutingAssembly().GetName().Version + " " ;
-        var cm    = new ContextMenu() ;
-        var mi1   = new MenuItem { Text = "Show" } ;
-        mi1.Click += ( s , e ) =>
-                     {
-                         WindowState         = WindowState.Normal ;
-                         ShowInTaskbar       = true ;
-                         _notifyIcon.Visible = false ;
-                     } ;
-        var mi2 = new MenuItem { Text = "Exit" } ;
-        mi2.Click += ( s , e ) =>
-                     {
-                         _allowShutdown = true ;
-                         Application.Current.Shutdown() ;
-                     } ;
-        cm.MenuItems.Add( mi1 ) ;
-        cm.MenuItems.Add( mi2 ) ;
+        var title        = "EVMENIA.Service " + Assembly.GetExecutingAssembly().GetName().Version + " " ;
+        var contextMenu  = new ContextMenu() ;
+        var showMenuItem = new MenuItem { Text = "Show" } ;
+        showMenuItem.Click += ( s , e ) =>
+                              {
+                                  WindowState         = WindowState.Normal ;
+                                  ShowInTaskbar       = true ;
+                                  _notifyIcon.Visible = false ;
+                              } ;
+        var exitMenuItem = new MenuItem { Text = "Exit" } ;
+        exitMenuItem.Click += ( s , e ) =>
+                              {
+                                  _allowShutdown = true ;
+                                  Application.Current.Shutdown() ;
+                              } ;
+        contextMenu.MenuItems.Add( showMenuItem ) ;
+        contextMenu.MenuItems.Add( exitMenuItem ) ;
         _notifyIcon = new NotifyIcon
                       {
                           Icon        = Properties.Resources.service ,
-                          ContextMenu = cm ,
+                          ContextMenu = contextMenu ,
                           Text        = title ,
                           Visible     = false ,
                       } ;
         // Only a left click restores the window; a right click opens the context menu instead.
         _notifyIcon.Click += ( s , e ) =>
                              {
-                                 var evt = e as MouseEventArgs ;
-                                 if ( evt is { Button: MouseButtons.Left } )
+                                 if ( e is MouseEventArgs { Button: MouseButtons.Left } )
                                  {
                                      WindowState   = WindowState.Normal ;
                                      ShowInTaskbar = true ;
