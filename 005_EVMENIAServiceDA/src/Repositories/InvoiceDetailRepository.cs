@@ -19,9 +19,9 @@ namespace EVMENIA.Service.DA.Repositories
                 {
                     // Header id is set before copying, so a matching property copied from the
                     // model may overwrite it.
-                    var detsil = new InvoiceDetail { InvoiceHeaderId = headerId };
-                    ObjectHelper.CopyProperties(detail, detsil);
-                    ctx.InvoiceDetails.Add(detsil);
+                    var invoiceDetail = new InvoiceDetail { InvoiceHeaderId = headerId };
+                    ObjectHelper.CopyProperties(detail, invoiceDetail);
+                    ctx.InvoiceDetails.Add(invoiceDetail);
                 }
                 ctx.SaveChanges();
             }

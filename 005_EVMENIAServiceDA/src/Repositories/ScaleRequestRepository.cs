@@ -8,9 +8,9 @@ namespace EVMENIA.Service.DA.Repositories
         {
             using (var context = new GarviLixDataContext())
             {
-                // 3 is written for completed and 4 otherwise; errorSource and errorDescription are
-                // accepted but not stored.
-                var status = completed ? (byte)3 : (byte)4;
+                // Completed is written for completed and Error otherwise; errorSource and
+                // errorDescription are accepted but not stored.
+                var status = completed ? ConstDefined.StatusId.Completed : ConstDefined.StatusId.Error;
                 // Raw SQL updates the single request/scale pair without loading it, so data must
                 // carry both RequestScale and Scale.
                 context.Database.ExecuteSqlCommand(
