@@ -196,7 +196,6 @@ namespace EVMENIA.DBService.DA.Repositories
         protected void CheckEntityState(DataContext ctx, T item)
         {
             // When entity come from the inside Of app - detached mod.
-            var test = ctx.Entry(item).State;
             if (ctx.Entry(item).State == EntityState.Detached)
             {
                 ctx.Set<T>().Attach(item);

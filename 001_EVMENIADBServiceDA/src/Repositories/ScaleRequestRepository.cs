@@ -7,14 +7,14 @@ namespace EVMENIA.DBService.DA.Repositories
     public class ScaleRequestRepository : BaseRepository<DA.EF.RequestScale>
     {
         /// <summary>
-        /// Status 3 on success, 4 on failure; the row is updated before the throw, so the failure
-        /// is saved.
+        /// Status Completed on success, Error on failure; the row is updated before the throw, so
+        /// the failure is saved.
         /// </summary>
         public void SetRequestStatus(ScaleJoinResult data, bool completed, string errorSource = "", string errorDescription = "")
         {
             using (var ctx = new EF.DataContext())
             {
-                var requestStatusId = completed ? (byte)3 : (byte)4;
+                var requestStatusId = completed ? ConstDefined.StatusId.Completed : ConstDefined.StatusId.Error;
                 var query = $"UPDATE [evmenia].[RequestScale] SET RequestStatusId={requestStatusId} WHERE RequestId={data.RequestScale.RequestId} AND ScaleId={data.Scale.ScaleId}";
                 ctx.Database.ExecuteSqlCommand(query);
             }
